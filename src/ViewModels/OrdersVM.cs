@@ -10,6 +10,7 @@ using ZALROVO.MVVM;
 using System.Windows.Data;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using EntityState = System.Data.Entity.EntityState;
 
 namespace ZALROVO.ViewModels
 {

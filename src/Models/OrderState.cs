@@ -1,0 +1,11 @@
+namespace ZALROVO.Models
+{
+    public enum OrderState
+    {
+        Created,
+        Processing,
+        Payed,
+        Sent,
+        Closed
+    }
+}
