@@ -26,8 +26,8 @@ namespace ZALROVO
         public void readLicence()
         {
             String license;
-            // The path depends on the current directory, not the executable's location.
-            using (StreamReader stream = new StreamReader(File.OpenRead(Environment.CurrentDirectory+"/Resources/Licence.txt")))
+            // The file lies beside the executable, whatever the current directory.
+            using (StreamReader stream = new StreamReader(File.OpenRead(AppDomain.CurrentDomain.BaseDirectory+"Resources/Licence.txt")))
             {
                 license = stream.ReadToEnd();
             }

@@ -43,6 +43,16 @@ namespace ZALROVO.Database
             base.RemoveItem(index);
         }
 
+        protected override void ClearItems()
+        {
+            foreach (Customer c in this.Items)
+            {
+                this._context.Customers.Remove(c);
+                c.PropertyChanged -= item_PropertyChanged;
+            }
+            base.ClearItems();
+        }
+
         private void item_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OnPropertyChanged(e);

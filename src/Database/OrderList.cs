@@ -37,6 +37,16 @@ namespace ZALROVO.Database
             base.RemoveItem(index);
         }
 
+        protected override void ClearItems()
+        {
+            foreach (Order o in this.Items)
+            {
+                this._context.Orders.Remove(o);
+                o.PropertyChanged -= item_PropertyChanged;
+            }
+            base.ClearItems();
+        }
+
         private void item_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OnPropertyChanged(e);

@@ -1,5 +1,6 @@
 using ZALROVO.MVVM;
 using System;
+using System.Collections.Generic;
 using ZALROVO.Misc;
 using Microsoft.Win32;
 using System.Windows;
@@ -82,17 +83,24 @@ namespace ZALROVO.ViewModels
             openDialog.Multiselect = false;
             if (openDialog.ShowDialog() == true)
             {
+                List<Customer> imported = new List<Customer>();
                 try
                 {
                     // CustomerList adds each row to the context too.
                     foreach (Customer c in CsvHandler.readCsv<Customer>(openDialog.FileName))
                     {
                         this.Customers.Add(c);
+                        imported.Add(c);
                     }
                     this.DbContext.SaveChanges();
                 }
                 catch (Exception)
                 {
+                    // CustomerList takes the rows of a failed import out of the context too.
+                    foreach (Customer c in imported)
+                    {
+                        this.Customers.Remove(c);
+                    }
                     MessageBox.Show("Beim importieren ist ein Fehler aufgetreten.", " Import fehlgeschlagen", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }

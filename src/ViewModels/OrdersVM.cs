@@ -163,10 +163,7 @@ namespace ZALROVO.ViewModels
             set
             {
                 _selectedOrderDetail = value;
-                if(_selectedOrderDetail != null) {
-
-                    DeleteOrderDetailCommand.RaiseCanExecuteChanged();
-                }
+                DeleteOrderDetailCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -252,8 +249,8 @@ namespace ZALROVO.ViewModels
         }
 
         /// <summary>
-        /// Holds the last validation result for each position added here; saving needs every entry
-        /// to be true.
+        /// Holds the last validation result for each position added here, until it or its order is
+        /// deleted; saving needs every entry to be true.
         /// </summary>
         private Dictionary<Position, Boolean> _positionValidationResultLookUp = new Dictionary<Position, bool>();
 
@@ -307,8 +304,14 @@ namespace ZALROVO.ViewModels
         {
             if(this._selectedOrder != null)
             {
+                // The results of its positions go with the order, so they no longer block Save.
+                foreach (Position pos in this._selectedOrder.Positions)
+                {
+                    this._positionValidationResultLookUp.Remove(pos);
+                }
                 this._orderView.Remove(this._selectedOrder);
             }
+            this.SaveCommand.RaiseCanExecuteChanged();
         }
 
         private void _SaveChangesToDB(Object paramter)
@@ -368,12 +371,15 @@ namespace ZALROVO.ViewModels
                 int index = this._orders.IndexOf(this._selectedOrder);
                 if (index >= 0)
                 {
+                    // Its result goes first: removing the row clears the selection.
+                    this._positionValidationResultLookUp.Remove(this._selectedOrderDetail);
                     this._orders[index].Positions.Remove(this._selectedOrderDetail);
 
                 }
             }
             this.NewOrderDetailCommand.RaiseCanExecuteChanged();
             this.DeleteOrderDetailCommand.RaiseCanExecuteChanged();
+            this.SaveCommand.RaiseCanExecuteChanged();
         }
     }
 }

@@ -287,6 +287,7 @@ namespace ZALROVO.ViewModels
             Nullable<Boolean> dialogResult = openDialog.ShowDialog();
             if ((Boolean)dialogResult)
             {
+                List<Models.Product> imported = new List<Models.Product>();
                 try
                 {
                     // Each row is added to both the list and the context; one SaveChanges commits
@@ -295,11 +296,19 @@ namespace ZALROVO.ViewModels
                     {
                         this.products.Add(p);
                         this.DbContext.Products.Add(p);
+                        imported.Add(p);
                     }
                     this.DbContext.SaveChanges();
                 }
                 catch (Exception)
                 {
+                    // Rows of a failed import leave the list and the context, so no later save
+                    // stores them.
+                    foreach (Models.Product p in imported)
+                    {
+                        this.products.Remove(p);
+                        this.DbContext.Products.Remove(p);
+                    }
                     MessageBox.Show("Beim importieren ist ein Fehler aufgetreten.", " Import fehlgeschlagen", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
