@@ -14,8 +14,7 @@ namespace ZALROVO.Misc
             {
                 foreach (T item in items)
                 {
-                    ICsvSerializable serializer = (ICsvSerializable)item;
-                    writer.WriteLine(serializer.ToCsvLine());
+                    writer.WriteLine(item.ToCsvLine());
                 }
             }
         }
@@ -30,7 +29,7 @@ namespace ZALROVO.Misc
                 {
                     // T needs a public parameterless constructor; the value returned by
                     // FromCsvLine, not the created instance, is cast and added.
-                    result.Add((T)(object)(Activator.CreateInstance(typeof(T)) as ICsvSerializable).FromCsvLine(reader.ReadLine()));
+                    result.Add((T)Activator.CreateInstance<T>().FromCsvLine(reader.ReadLine()));
                 }
             }
             return result;
