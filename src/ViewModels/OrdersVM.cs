@@ -314,7 +314,7 @@ namespace ZALROVO.ViewModels
             this.SaveCommand.RaiseCanExecuteChanged();
         }
 
-        private void _SaveChangesToDB(Object paramter)
+        private void _SaveChangesToDB(Object parameter)
         {
             this.DbContext.SaveChanges();
         }

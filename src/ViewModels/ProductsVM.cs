@@ -24,16 +24,16 @@ namespace ZALROVO.ViewModels
         {
             this.ExportCommandDescription = "Produkte exportieren";
             this.ImportCommandDescription = "Produkte importiern";
-            this.ExportCommand = new RelayCommand(this.ExportProductes);
-            this.ImportCommand = new RelayCommand(this.ImportProductes);
-            // The default view is filtered by CheckProductForVisability; Search refreshes it on
+            this.ExportCommand = new RelayCommand(this.ExportProducts);
+            this.ImportCommand = new RelayCommand(this.ImportProducts);
+            // The default view is filtered by CheckProductForVisibility; Search refreshes it on
             // every change.
             this.ProductsViewCollection = CollectionViewSource.GetDefaultView(this.products);
-            this.ProductsViewCollection.Filter = this.CheckProductForVisability;
+            this.ProductsViewCollection.Filter = this.CheckProductForVisibility;
 
             //Design Modus:
              if (DesignerProperties.GetIsInDesignMode(new FrameworkElement())) {
-                this.InitializeDesignerPackages();
+                this.InitializeDesignerProducts();
             }
  
 
@@ -43,7 +43,7 @@ namespace ZALROVO.ViewModels
         /// Reads every product from the context; IsActive clears the list first so rows are not
         /// duplicated.
         /// </summary>
-        private void InitializeDatabasePackages()
+        private void InitializeDatabaseProducts()
         {
             foreach(Models.Product p in this.DbContext.Products)
         {
@@ -51,7 +51,7 @@ namespace ZALROVO.ViewModels
         }
         }
 
-        private void InitializeDesignerPackages()
+        private void InitializeDesignerProducts()
         {
             this.products.Add(new Models.Product()
             {
@@ -139,7 +139,7 @@ namespace ZALROVO.ViewModels
                 if (this.add == null)
                 {
                     this.add = new RelayCommand(
-                                                this.AddProducte
+                                                this.AddProduct
                                             );
                 }
                 return this.add;
@@ -154,7 +154,7 @@ namespace ZALROVO.ViewModels
                 if (this.edit == null)
                 {
                     this.edit = new RelayCommand(
-                                                this.EditProducte,
+                                                this.EditProduct,
                                                 o => this.SelectedProduct != null
                                             );
                 }
@@ -172,7 +172,7 @@ namespace ZALROVO.ViewModels
                     // Deletion is allowed only while no position refers to the product, so a
                     // product on an order cannot be removed.
                     this.delete = new RelayCommand(
-                                                this.DeleteProducte,
+                                                this.DeleteProduct,
                                                 o => this.SelectedProduct != null
                                                         && this.DbContext.Positions.Where(p => p.Product.Id == this.SelectedProduct.Id).Count() <= 0
                                             );
@@ -200,7 +200,7 @@ namespace ZALROVO.ViewModels
                 if (this.isActive)
                 {
                     this.products.Clear();
-                    this.InitializeDatabasePackages();
+                    this.InitializeDatabaseProducts();
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace ZALROVO.ViewModels
          *  Methoden zum Command ausführen
          */
 
-        private void DeleteProducte(Object sender)
+        private void DeleteProduct(Object sender)
         {
             this.DbContext.Products.Remove(this.SelectedProduct);
             this.DbContext.SaveChanges();
@@ -224,7 +224,7 @@ namespace ZALROVO.ViewModels
             this.products.Remove(this.SelectedProduct);
         }
 
-        private void AddProducte(Object sender)
+        private void AddProduct(Object sender)
         {
             Models.Product product = new Models.Product();
             // The dialog edits this new instance directly; it is kept only when confirmed and
@@ -240,7 +240,7 @@ namespace ZALROVO.ViewModels
             }
         }
 
-        private void EditProducte(Object sender)
+        private void EditProduct(Object sender)
         {
             // The dialog edits the tracked entity in place, so cancelling needs the Reload below
             // to discard edits.
@@ -257,7 +257,7 @@ namespace ZALROVO.ViewModels
             }
         }
 
-        private void ExportProductes(Object sender)
+        private void ExportProducts(Object sender)
         {
             SaveFileDialog saveDialog = new SaveFileDialog();
             saveDialog.DefaultExt = ".csv";
@@ -278,7 +278,7 @@ namespace ZALROVO.ViewModels
             }
         }
 
-        private void ImportProductes(Object sender)
+        private void ImportProducts(Object sender)
         {
             OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = ".csv";
@@ -315,12 +315,12 @@ namespace ZALROVO.ViewModels
         }
 
         // Prüft ob Product angezeigt werden soll oder nicht
-        private Boolean CheckProductForVisability(Object sender)
+        private Boolean CheckProductForVisibility(Object item)
         {
             // An empty or whitespace search shows every product.
             if (!String.IsNullOrWhiteSpace(this.Search))
             {
-                Models.Product p = sender as Models.Product;
+                Models.Product p = item as Models.Product;
                 // Name matches are case-sensitive substrings; Id matches by prefix, so "6" finds
                 // 678.
                 if (p.Name.Contains(this.Search) || p.Id.ToString().StartsWith(this.Search))
