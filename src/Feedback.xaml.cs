@@ -14,7 +14,7 @@ namespace ZALROVO
             InitializeComponent();
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnSend_Click(object sender, RoutedEventArgs e)
         {
             // Created before validation, so it is built even when the input is rejected.
             Reporting report = new Reporting();

@@ -19,14 +19,14 @@ namespace ZALROVO
             }
         }
 
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void FeedbackMenuItem_Click(object sender, RoutedEventArgs e)
         {
             Feedback fb = new Feedback();
             fb.Owner = this;
             // Modeless, so several Feedback windows can be open at once.
             fb.Show();
         }
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void InfoMenuItem_Click(object sender, RoutedEventArgs e)
         {
             Info info = new Info();
             info.Owner = this;
