@@ -7,7 +7,7 @@ using ZALROVO.Models;
 namespace ZALROVO
 {
     /// <summary>
-    /// Interaktionslogik für NewProductWindow.xaml
+    /// Interaktionslogik für ProductWindow.xaml
     /// </summary>
     public partial class ProductWindow : Window
     {
