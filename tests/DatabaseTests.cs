@@ -13,7 +13,7 @@ using DbContext = ZALROVO.Database.DbContext;
 namespace ZALROVO.Tests
 {
     /// <summary>
-    /// The jobs that end in the database, through the program's context on the SQLite file that
+    /// What the program stores, read back through its own context on the SQLite file that
     /// App.config names; each test starts on a new file.
     /// </summary>
     [Trait("Category", "SQLite")]
